@@ -1,0 +1,89 @@
+/*
+ * Makes a puzzle statue that turns a quarter step on each interaction, cycling NORTH, EAST, SOUTH,
+ * WEST. The hidden directionanchor jumps at once, and the visible statue rotates toward it.
+ * IsCorrect compares the current direction with the target.
+ */
+using UnityEngine;
+
+public class Statue : Interactable
+{
+    public Direction setDirection;
+    public Direction targetDirection;
+    public Transform directionanchor;
+    public Transform statue;
+    public float turnspeed;
+    AudioSource auds;
+    Quaternion targetRotation;
+
+    public bool hardmode;
+    public GameObject NorthStat;
+    public GameObject SouthStat;
+    public GameObject EastStat;
+    public GameObject WestStat;
+    public enum Direction
+    {
+        NORTH,
+        EAST,
+        SOUTH,
+        WEST,
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        targetRotation = transform.rotation;
+        OnInteract = Turn;
+        auds = GetComponent<AudioSource>();
+
+        if (hardmode)
+        {
+            int randomDirection = -1;
+            // The loop re-rolls until the result differs from the starting direction, so the
+            // hard-mode puzzle is never already solved.
+            while (randomDirection < 0 || randomDirection == (int)setDirection) { randomDirection = Random.Range(0, 4); }
+            targetDirection = (Statue.Direction)randomDirection;
+
+            // The case values follow the enum order, so 1 shows the EAST marker.
+            switch (randomDirection)
+            {
+                case 0:
+                    NorthStat.SetActive(true);
+                    break;
+                case 1:
+                    EastStat.SetActive(true);
+                    break;
+                case 2:
+                    SouthStat.SetActive(true);
+                    break;
+                case 3:
+                    WestStat.SetActive(true);
+                    break;
+            }
+        }
+    }
+
+
+    public void Turn()
+    {
+        setDirection = (Direction)((int)setDirection + 1);
+        // Stepping past WEST (3) wraps back to NORTH.
+        if ((int)setDirection > 3) { setDirection = Direction.NORTH; }
+        directionanchor.Rotate(0, 0, 90);
+        auds.Play();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(Quaternion.Angle(directionanchor.rotation, statue.rotation) > 0.3f)
+        {
+            // The statue only turns in the positive z direction at turnspeed degrees per second
+            // and stops once it is within 0.3 degrees of the anchor.
+            statue.Rotate(0, 0, Time.deltaTime * turnspeed);
+        }
+    }
+
+    public bool IsCorrect()
+    {
+        return setDirection == targetDirection;
+    }
+}
