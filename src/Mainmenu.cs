@@ -19,6 +19,7 @@ public class Mainmenu : MonoBehaviour
 
     public void LoadLevel()
     {
+        SceneManager.LoadScene(1, LoadSceneMode.Single);
     }
 
     public void UpdateSettings()
