@@ -1,6 +1,6 @@
 /*
  * Plays a voice line once from a zone the player enters. Static flags record which areas were
- * visited across all zones. Each instance counts only the flags its own entries set.
+ * visited across all zones, and a static count of them, so the zone that sets the second flag plays.
  */
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public class VAZone : MonoBehaviour
     public static bool s1;
     public static bool far;
     public static bool statuesdone;
-    int count;
+    static int count;
     public bool _temple;
     public bool _s1;
     public bool _far;
@@ -21,8 +21,8 @@ public class VAZone : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // When this zone sets a second flag, count goes above one. It also claims the static
-        // statuesdone, so only the first zone to do this becomes ready.
+        // When any zone sets a second flag, the shared count goes above one. That zone claims the
+        // static statuesdone, so only the first zone to do this becomes ready.
         if (other.tag == "Player")
         {
             if (_temple && !temple)
