@@ -194,18 +194,18 @@ public static class Scenes
         }
 
         GameObject keyIcon = Program.Screen(Ui("Key icon", hud.transform, false));
-        key theKey = Interactable<key>(Make("Key", -3, 1, 0), 3, "F - Take the key");
+        key theKey = MakeInteractable<key>(Make("Key", -3, 1, 0), 3, "F - Take the key");
         theKey.keySound = Sound(Make("Key sound"), "key jingle", 1);
         theKey.keyIcon = keyIcon;
         Gate canyon = MakeGate("Canyon gate", -8, 0);
         canyon.KeyTurnSound = Sound(Make("Key turn", 0, 0, 0, canyon.transform), "key turn", 1);
         canyon.Lock = Make("Lock", -6, 1, 0);
-        CannyonGate canyonLock = Interactable<CannyonGate>(canyon.Lock, 3, "F - Unlock the gate");
+        CannyonGate canyonLock = MakeInteractable<CannyonGate>(canyon.Lock, 3, "F - Unlock the gate");
         canyonLock.keyIcon = keyIcon;
         canyonLock.gate = canyon;
 
         GameObject leverObject = Make("Lever", 3, 1, 0);
-        Interactable<Trigger>(leverObject, 3, "F - Pull the lever").relatedGates.Add(MakeGate("Lever gate", 8, 0));
+        MakeInteractable<Trigger>(leverObject, 3, "F - Pull the lever").relatedGates.Add(MakeGate("Lever gate", 8, 0));
         Sound(leverObject, "lever creak", 1);
         Lever lever = leverObject.AddComponent<Lever>();
         lever.duration = 0.5f;
@@ -288,7 +288,7 @@ public static class Scenes
             ps = new List<ParticleSystem> { Make(flame, 0, 0.1f, 0, lamp).AddComponent<ParticleSystem>() },
         };
 
-    static T Interactable<T>(GameObject g, float range, string description) where T : Interactable, new()
+    static T MakeInteractable<T>(GameObject g, float range, string description) where T : Interactable, new()
     {
         g.layer = InteractableLayer;
         Box(g, 1, 2, 1);
@@ -319,7 +319,7 @@ public static class Scenes
     static Statue MakeStatue(string name, float x)
     {
         GameObject g = Make(name, x, 1, -6);
-        Statue statue = Interactable<Statue>(g, 3, "F - Turn the statue");
+        Statue statue = MakeInteractable<Statue>(g, 3, "F - Turn the statue");
         Sound(g, "stone grinding", 1);
         statue.turnspeed = 90;
         statue.directionanchor = Make(name + " direction", 0, 0, 0, g.transform).transform;

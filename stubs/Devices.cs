@@ -203,7 +203,7 @@ namespace UnityEngine
         public static Color ambientLight;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
