@@ -265,7 +265,7 @@ public class JobTests
         Statue first = Get<Statue>("Statue 1"), second = Get<Statue>("Statue 2");
         Assert.Equal(Statue.Direction.EAST, first.setDirection);
         Assert.True(Quaternion.Angle(first.directionanchor.rotation, first.statue.rotation) <= 0.3f);
-        Assert.True(Active(second.targetDirection.ToString()[0] + second.targetDirection.ToString().Substring(1).ToLower() + " marker"));
+        Assert.True(new[] { second.NorthStat, second.EastStat, second.SouthStat, second.WestStat }[(int)second.targetDirection].activeSelf);
         Do("mouse 180 0");
         for (int i = (int)second.targetDirection; i > 0; i--) { Do("press F"); }
         Do("wait 1.1");
