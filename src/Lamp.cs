@@ -191,6 +191,7 @@ public class Lamp : MonoBehaviour
                 Endzone.instance.TurnOfLamp();
                 return;
             }
+            if(Endzone.instance.IsInvoking("DoTurenOffLamp")) return;
             
             lampLightflicker.minIntensity = Mathf.Max(0, lampLightflicker.minIntensity - Time.deltaTime); 
             lampLightflicker.maxIntensity = Mathf.Max(0, lampLightflicker.maxIntensity - Time.deltaTime); ;

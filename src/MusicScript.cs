@@ -25,7 +25,7 @@ public class MusicScript : MonoBehaviour
         if (lamp.fill < 0)
         {
             heartBeat.volume = heartLow;
-            musicSource.volume = Mathf.Max(musicLow - Time.deltaTime * 0.1f, 0);
+            musicSource.volume = Mathf.Max(musicSource.volume - Time.deltaTime * 0.1f, 0);
             if(!go)
             {
                 go = true;

@@ -76,9 +76,9 @@ public class Statue : Interactable
     {
         if(Quaternion.Angle(directionanchor.rotation, statue.rotation) > 0.3f)
         {
-            // The statue only turns in the positive z direction at turnspeed degrees per second
-            // and stops once it is within 0.3 degrees of the anchor.
-            statue.Rotate(0, 0, Time.deltaTime * turnspeed);
+            // The statue only turns in the positive z direction at turnspeed degrees per second,
+            // never past the anchor, and stops once it is within 0.3 degrees of it.
+            statue.Rotate(0, 0, Mathf.Min(Time.deltaTime * turnspeed, Quaternion.Angle(directionanchor.rotation, statue.rotation)));
         }
     }
 

@@ -265,6 +265,10 @@ public class JobTests
         Statue first = Get<Statue>("Statue 1"), second = Get<Statue>("Statue 2");
         Assert.Equal(Statue.Direction.EAST, first.setDirection);
         Assert.True(Quaternion.Angle(first.directionanchor.rotation, first.statue.rotation) <= 0.3f);
+        first.turnspeed = 140;
+        Do("press F", "wait 2");
+        Assert.True(Quaternion.Angle(first.directionanchor.rotation, first.statue.rotation) <= 0.3f);
+        Do("press F", "press F", "press F");
         Assert.True(new[] { second.NorthStat, second.EastStat, second.SouthStat, second.WestStat }[(int)second.targetDirection].activeSelf);
         Do("mouse 180 0");
         for (int i = (int)second.targetDirection; i > 0; i--) { Do("press F"); }
@@ -332,6 +336,7 @@ public class JobTests
         Do("wait 1");
         Assert.True(Endzone.instance.done);
         Assert.True(Active("Win"));
+        Assert.False(PlayerController.thePlayer.dead);
     }
 
     [Fact]
@@ -407,15 +412,15 @@ public class JobTests
     {
         Open(1);
         Transform plant = Obj("Plant").transform, star = Obj("Star").transform;
-        Quaternion before = plant.rotation;
-        float smallest = 1, largest = 0;
+        float smallest = 1, largest = 0, swing = 0;
         for (int i = 0; i < 40; i++)
         {
             Do("wait 0.1");
             smallest = Math.Min(smallest, star.localScale.x);
             largest = Math.Max(largest, star.localScale.x);
+            swing = Math.Max(swing, Quaternion.Angle(Quaternion.identity, plant.rotation));
         }
-        Assert.True(Quaternion.Angle(before, plant.rotation) > 1);
+        Assert.InRange(swing, 1, 10.01f);
         Assert.InRange(smallest, 0, 0.1f);
         Assert.InRange(largest, 0.9f, 1);
     }
