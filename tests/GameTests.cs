@@ -1,5 +1,5 @@
 /*
- * One test a job of shared/jobs.md, then the rules the jobs rest on, grouped with their job. Each
+ * One test for each thing a player does, then the rules it rests on, grouped with it. Each test
  * builds its scene with the start's own builders and types the commands a user types.
  */
 using System;
@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     static void Open(int scene, params string[] commands)
     {
