@@ -40,21 +40,20 @@ public class Statue : Interactable
             // The loop re-rolls until the result differs from the starting direction, so the
             // hard-mode puzzle is never already solved.
             while (randomDirection < 0 || randomDirection == (int)setDirection) { randomDirection = Random.Range(0, 4); }
-            targetDirection = (Statue.Direction)randomDirection;
+            targetDirection = (Direction)randomDirection;
 
-            // The case values follow the enum order, so 1 shows the EAST marker.
-            switch (randomDirection)
+            switch (targetDirection)
             {
-                case 0:
+                case Direction.NORTH:
                     NorthStat.SetActive(true);
                     break;
-                case 1:
+                case Direction.EAST:
                     EastStat.SetActive(true);
                     break;
-                case 2:
+                case Direction.SOUTH:
                     SouthStat.SetActive(true);
                     break;
-                case 3:
+                case Direction.WEST:
                     WestStat.SetActive(true);
                     break;
             }
@@ -64,9 +63,9 @@ public class Statue : Interactable
 
     public void Turn()
     {
-        setDirection = (Direction)((int)setDirection + 1);
-        // Stepping past WEST (3) wraps back to NORTH.
-        if ((int)setDirection > 3) { setDirection = Direction.NORTH; }
+        setDirection = setDirection + 1;
+        // Stepping past WEST wraps back to NORTH.
+        if (setDirection > Direction.WEST) { setDirection = Direction.NORTH; }
         directionanchor.Rotate(0, 0, 90);
         auds.Play();
     }
