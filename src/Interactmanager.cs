@@ -19,9 +19,8 @@ public class Interactmanager : MonoBehaviour
     {
         RaycastHit hit = new RaycastHit();
 
-        Vector3 cameraPos = Camera.main.transform.position;
         target = null;
-        if(Physics.Raycast(cameraPos, Camera.main.transform.forward, out hit, Mathf.Infinity, interactableLayers))
+        if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, Mathf.Infinity, interactableLayers))
         {
             target = hit.transform.gameObject.GetComponent<Interactable>();
         }

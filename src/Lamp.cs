@@ -194,7 +194,7 @@ public class Lamp : MonoBehaviour
             if(Endzone.instance.IsInvoking("DoTurenOffLamp")) return;
             
             lampLightflicker.minIntensity = Mathf.Max(0, lampLightflicker.minIntensity - Time.deltaTime); 
-            lampLightflicker.maxIntensity = Mathf.Max(0, lampLightflicker.maxIntensity - Time.deltaTime); ;
+            lampLightflicker.maxIntensity = Mathf.Max(0, lampLightflicker.maxIntensity - Time.deltaTime);
             lamponlyflicker.minIntensity = Mathf.Max(0, lamponlyflicker.minIntensity - Time.deltaTime);
             lamponlyflicker.maxIntensity = Mathf.Max(0, lamponlyflicker.maxIntensity - Time.deltaTime);
 

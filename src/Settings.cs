@@ -30,7 +30,7 @@ public class Settings : MonoBehaviour
 
         // The cursor is freed only while the screen is open, so the player can use the sliders.
         Cursor.lockState = (active) ? CursorLockMode.None : CursorLockMode.Locked;
-        Cursor.visible = (active) ? true : false;
+        Cursor.visible = active;
     }
 
     public void ChangeBrightness()
